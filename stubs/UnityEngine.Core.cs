@@ -45,6 +45,7 @@ namespace UnityEngine
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = Engine.copyTree(source);
+            copy.name = source.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             if (original is GameObject) return (T)(Object)copy;
