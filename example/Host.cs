@@ -120,7 +120,7 @@ public static class Host
             if (!go.activeInHierarchy) continue;
             Text t = go.GetComponent<Text>();
             Transform parent = go.transform.parent;
-            if (t && !(parent != null && (parent.GetComponent<Dropdown>() != null || parent.GetComponent<InputField>() != null)))
+            if (t && t.text != "" && !(parent != null && (parent.GetComponent<Dropdown>() != null || parent.GetComponent<InputField>() != null)))
                 s.Append("  text " + path(go) + ": " + t.text.Replace("\n", " / ") + "\n");
             if (go.GetComponent<Dropdown>() is Dropdown d)
             {

@@ -41,6 +41,7 @@ static class Scenes
         c.AddComponent<Canvas>();
         c.AddComponent<dbAccess>();
         c.AddComponent<windowShow>();
+        c.AddComponent<playerController>();
         return c;
     }
 
@@ -246,7 +247,6 @@ static class Scenes
         saved.entryPrefab = Prefabs.savedEntry;
         saved.listParent = list;
         saved.panel = canvasScript.myGameObject;
-        saved.toHide = list;
         saved.canvas = c;
         return saved;
     }
@@ -316,7 +316,6 @@ static class Scenes
     static void myPlayers()
     {
         GameObject c = canvas();
-        c.AddComponent<playerController>();
         MyPlayerController players = c.AddComponent<MyPlayerController>();
         button("Back", c.transform, players.goBackDialog);
         GameObject entry(string letter, string title)
@@ -377,7 +376,6 @@ static class Scenes
     static void createSquad()
     {
         GameObject c = canvas();
-        c.AddComponent<playerController>();
         squadBuilderCreate create = c.AddComponent<squadBuilderCreate>();
         FillSquadPlayerScroll fill = c.AddComponent<FillSquadPlayerScroll>();
         Transform t = c.transform;
@@ -424,7 +422,6 @@ static class Scenes
     static void preMatch()
     {
         GameObject c = canvas();
-        c.AddComponent<playerController>();
         preMatchMain pre = c.AddComponent<preMatchMain>();
         Transform t = c.transform;
         pre.mySquad = make("MySquad", null);
@@ -456,7 +453,6 @@ static class Scenes
     {
         GameObject c = canvas();
         c.tag = "CANVAS";
-        c.AddComponent<playerController>();
         MatchMain main = c.AddComponent<MatchMain>();
         Transform t = c.transform;
         main.matchNeutral = Prefabs.matchNeutral;

@@ -171,10 +171,10 @@ namespace UnityEngine
             if (pendingAsync != null) { pendingAsync.done = true; pendingAsync = null; }
             foreach (GameObject go in new List<GameObject>(objects))
                 if (go.transform.parent == null && !go.keptOnLoad) destroyNow(go);
-            Console.WriteLine("[scene] " + name);
-            sceneName = name;
+                        foreach (string registered in scenes.Keys) if (string.Equals(registered, name, StringComparison.OrdinalIgnoreCase)) sceneName = registered;
+            Console.WriteLine("[scene] " + sceneName);
             buildingScene = true;
-            try { scenes[name](); } finally { buildingScene = false; }
+            try { scenes[sceneName](); } finally { buildingScene = false; }
             runAwakes();
         }
 

@@ -337,7 +337,7 @@ namespace UnityEngine.Events
 
         internal override UnityEventBase copyFor(Dictionary<Object, Object> map)
         {
-            UnityEvent copy = new UnityEvent();
+            UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType());
             foreach (UnityAction call in calls) copy.calls.Add((UnityAction)Engine.remapDelegate(call, map));
             return copy;
         }
@@ -351,7 +351,7 @@ namespace UnityEngine.Events
 
         internal override UnityEventBase copyFor(Dictionary<Object, Object> map)
         {
-            UnityEvent<T0> copy = new UnityEvent<T0>();
+            UnityEvent<T0> copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
             foreach (UnityAction<T0> call in calls) copy.calls.Add((UnityAction<T0>)Engine.remapDelegate(call, map));
             return copy;
         }
