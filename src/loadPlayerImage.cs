@@ -419,8 +419,7 @@ public class loadPlayerImage : MonoBehaviour
                 }
                 else if (selectedList <= 190)
                 {
-                    // This band also yields "y", so "y" covers 161..190 (30 of 1600) in this pack.
-                    selectedPlayers[i, 12] = "y";
+                    selectedPlayers[i, 12] = "x";
                     list = GetComponent<playerController>().getClassList(selectedPlayers[i, 12]);
                     maxRange = GetComponent<playerController>().getClassMax(selectedPlayers[i, 12]);
                     startRange = GetComponent<playerController>().getClassStart(selectedPlayers[i, 12], false);
@@ -514,8 +513,7 @@ public class loadPlayerImage : MonoBehaviour
                 }
                 else if (selectedList <= 190)
                 {
-                    // This band also yields "y", so "y" covers 161..190 (30 of 1600) in this pack.
-                    selectedPlayers[i, 12] = "y";
+                    selectedPlayers[i, 12] = "x";
                     list = GetComponent<playerController>().getClassList(selectedPlayers[i, 12]);
                     maxRange = GetComponent<playerController>().getClassMax(selectedPlayers[i, 12]);
                     startRange = GetComponent<playerController>().getClassStart(selectedPlayers[i, 12], false);
@@ -609,8 +607,7 @@ public class loadPlayerImage : MonoBehaviour
                 }
                 else if (selectedList <= 500)
                 {
-                    // This band also yields "y", so "y" covers 371..500 (130 of 1600) here.
-                    selectedPlayers[i, 12] = "y";
+                    selectedPlayers[i, 12] = "x";
                     list = GetComponent<playerController>().getClassList(selectedPlayers[i, 12]);
                     maxRange = GetComponent<playerController>().getClassMax(selectedPlayers[i, 12]);
                     startRange = GetComponent<playerController>().getClassStart(selectedPlayers[i, 12], false);
