@@ -27,22 +27,32 @@ public static class Host
 
     public static void wait(float seconds) { Engine.run(seconds, frameTime); }
 
-    /// <summary>The latest made active object of that name, preferring one that has a T.</summary>
+    /// <summary>The latest made active object of that name, preferring one that has a T. A name
+    /// may start with its parents' names, as "r/Percent".</summary>
     public static GameObject find<T>(string name)
     {
         GameObject found = null;
         foreach (GameObject go in Engine.sceneObjects())
-            if (go.name == name && go.activeInHierarchy && (found == null || go.GetComponent<T>() != null || found.GetComponent<T>() == null))
+            if (named(go, name) && go.activeInHierarchy && (found == null || go.GetComponent<T>() != null || found.GetComponent<T>() == null))
                 found = go;
         if (found == null) throw new ArgumentException("no active object named " + name);
         return found;
+    }
+
+    public static bool named(GameObject go, string name)
+    {
+        string[] parts = name.Split('/');
+        Transform t = go.transform;
+        for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+            if (t == null || t.name != parts[i]) return false;
+        return true;
     }
 
     public static void click(string name)
     {
         Button button = null;
         foreach (GameObject go in Engine.sceneObjects())
-            if (go.name == name && go.activeInHierarchy && go.GetComponent<Button>() is Button b && (button == null || b.interactable))
+            if (named(go, name) && go.activeInHierarchy && go.GetComponent<Button>() is Button b && (button == null || b.interactable))
                 button = b;
         if (button == null) throw new ArgumentException("no active button named " + name);
         button.onClick.Invoke();

@@ -49,7 +49,7 @@ static class Scenes
     {
         GameObject musicObject = make("Music");
         musicObject.tag = "music";
-        for (int i = 0; i < 4; i++) musicObject.AddComponent<AudioSource>();
+        for (int i = 0; i < 4; i++) musicObject.AddComponent<AudioSource>().loop = i == 0;
         musicObject.AddComponent<music>();
         GameObject ads = make("AdManager");
         ads.tag = "adObject";
@@ -383,8 +383,8 @@ static class Scenes
         formation.onValueChanged.AddListener(v => create.loadFormation());
         create.dropdownTextFormation = formation.captionText;
         create.mySquad = make("MySquad", null);
-        create.rating = text("Rating", t);
-        create.chemistry = text("Chemistry", t);
+        create.rating = text("SquadRating", t);
+        create.chemistry = text("SquadChemistry", t);
         create.NoneImage = sprite("none");
         button("Back", t, create.backButton);
         button("SaveSquad", t, create.saveSquadPre);
@@ -427,8 +427,8 @@ static class Scenes
         pre.mySquad = make("MySquad", null);
         pre.strategySlide = slider("Tactic", t, pre.sliderChange);
         pre.strategyText = text("TacticText", t);
-        pre.chemistry = text("Chemistry", t);
-        pre.rating = text("Rating", t);
+        pre.chemistry = text("SquadChemistry", t);
+        pre.rating = text("SquadRating", t);
         pre.t1Text = text("Team1", t);
         pre.t2Text = text("Team2", t);
         pre.buttonSq1 = button("Squad1", t, pre.squadOneClick);

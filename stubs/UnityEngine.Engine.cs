@@ -34,9 +34,10 @@ namespace UnityEngine
             try { return build(); } finally { buildingPrefab = false; }
         }
 
-        /// <summary>Forgets every object, scene, prefab and resource, and starts time at 0.</summary>
+        /// <summary>Destroys every object and forgets every scene, prefab and resource; time starts at 0.</summary>
         public static void reset()
         {
+            foreach (GameObject go in new List<GameObject>(objects)) destroyNow(go);
             objects.Clear(); toDestroy.Clear(); scenes.Clear(); pendingAwake.Clear();
             Resources.assets.Clear();
             sceneToLoad = null; pendingAsync = null; sceneName = null; mouseDownTarget = null;
@@ -97,9 +98,12 @@ namespace UnityEngine
             return all;
         }
 
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         static void call(Component c, string message)
         {
-            MethodInfo m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (!messages.TryGetValue((c.GetType(), message), out MethodInfo m))
+                messages[(c.GetType(), message)] = m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (m == null) return;
             try { m.Invoke(c, null); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }

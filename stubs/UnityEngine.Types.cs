@@ -128,12 +128,16 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
+    /// <summary>No sound is made: a looping source plays until stopped, any other sound lasts one
+    /// second.</summary>
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void PlayDelayed(float delay) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public bool loop;
+        float startedAt = float.NaN;
+        public bool isPlaying { get { return Time.time >= startedAt && (loop || Time.time < startedAt + 1f); } }
+        public void Play() { startedAt = Time.time; }
+        public void PlayDelayed(float delay) { startedAt = Time.time + delay; }
+        public void Stop() { startedAt = float.NaN; }
     }
 
     public class Collider : Behaviour
