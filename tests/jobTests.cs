@@ -695,9 +695,9 @@ public class jobTests
 
         Assert.True(Game.until(() => Host.text("Timer") == "45'" && Game.shown("MatchButton"), 400));
         Assert.Equal("RESUME", Host.text("Label"));
-        Assert.Contains("interstitial show", AdLog.calls);
         Host.wait(5);
         Assert.Equal("45'", Host.text("Timer"));
+        Assert.Contains("interstitial show", AdLog.calls);
         Host.slide("Tactic", -5);
         Assert.Equal("<color=#ff0000>PARK THE BUS</color>", Host.text("TacticText"));
         Host.click("MatchButton");
