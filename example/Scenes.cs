@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Build;
 
@@ -95,15 +96,20 @@ static class Scenes
         button("Rate", home.ratePanel.transform, home.rateGame);
         button("RateClose", home.ratePanel.transform, home.noDialog);
 
-        home.NamePanel = inactive("NamePanel", t);
-        Transform names = home.NamePanel.transform;
-        home.clubNameInput = input("ClubNameInput", names);
-        Dropdown league = dropdown("LeagueDropdown", names);
-        league.onValueChanged.AddListener(v => home.addClubs());
-        home.dropdownLeague = league.gameObject;
-        home.dropdownClub = dropdown("ClubDropdown", names).gameObject;
-        button("NameOk", names, home.changeDialog);
-        button("NameCancel", names, home.noDialog);
+        (home.NamePanel, home.clubNameInput, home.dropdownLeague, home.dropdownClub) = namePanel(t, home.addClubs, home.changeDialog, home.noDialog);
+    }
+
+    /// <summary>The club-name dialog of the home and club screens: name, league, club, ok, cancel.</summary>
+    static (GameObject, Text, GameObject, GameObject) namePanel(Transform parent, UnityAction addClubs, UnityAction ok, UnityAction cancel)
+    {
+        GameObject panel = inactive("NamePanel", parent);
+        Text name = input("ClubNameInput", panel.transform);
+        Dropdown league = dropdown("LeagueDropdown", panel.transform);
+        league.onValueChanged.AddListener(v => addClubs());
+        GameObject club = dropdown("ClubDropdown", panel.transform).gameObject;
+        button("NameOk", panel.transform, ok);
+        button("NameCancel", panel.transform, cancel);
+        return (panel, name, league.gameObject, club);
     }
 
     static void selectPack()
@@ -299,15 +305,7 @@ static class Scenes
         button("MyPlayers", menu, club.myPlayersDialog);
         button("ResetClub", menu, club.showDeleteClubDialog);
         button("Back", menu, club.goBackDialog);
-        club.NamePanel = inactive("NamePanel", c.transform);
-        Transform names = club.NamePanel.transform;
-        club.clubNameInput = input("ClubNameInput", names);
-        Dropdown league = dropdown("LeagueDropdown", names);
-        league.onValueChanged.AddListener(v => club.addClubs());
-        club.dropdownLeague = league.gameObject;
-        club.dropdownClub = dropdown("ClubDropdown", names).gameObject;
-        button("NameOk", names, club.changeDialog);
-        button("NameCancel", names, club.noDialog);
+        (club.NamePanel, club.clubNameInput, club.dropdownLeague, club.dropdownClub) = namePanel(c.transform, club.addClubs, club.changeDialog, club.noDialog);
         club.DeletePanel = inactive("DeletePanel", c.transform);
         button("DeleteOk", club.DeletePanel.transform, club.OkDeleteClub);
         button("DeleteCancel", club.DeletePanel.transform, club.noDialogDelete);
@@ -418,7 +416,6 @@ static class Scenes
         fill.loadMoreButton = Prefabs.chooserLoadMore;
     }
 
-    /// <summary>A squad screen's formation holder, rating and chemistry texts.</summary>
     static void preMatch()
     {
         GameObject c = canvas();
@@ -440,7 +437,7 @@ static class Scenes
         button("Back", t, pre.backButton);
     }
 
-    static Slider slider(string name, Transform parent, UnityEngine.Events.UnityAction onChange)
+    static Slider slider(string name, Transform parent, UnityAction onChange)
     {
         Slider s = make(name, parent).AddComponent<Slider>();
         s.minValue = -5;
