@@ -8,12 +8,11 @@ public class MNPopup
     /// <summary>Popups shown and not answered yet, oldest first.</summary>
     public static readonly List<MNPopup> open = new List<MNPopup>();
 
-    public string title { get; private set; }
     public string message { get; private set; }
     readonly Dictionary<string, Action> actions = new Dictionary<string, Action>();
     Action dismissListener;
 
-    public MNPopup(string title, string message) { this.title = title; this.message = message; }
+    public MNPopup(string title, string message) { this.message = message; }
 
     public void AddAction(string label, Action callback) { actions[label] = callback; }
     public void AddDismissListener(Action callback) { dismissListener = callback; }

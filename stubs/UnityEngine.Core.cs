@@ -87,8 +87,6 @@ namespace UnityEngine
             c.step();
             return c;
         }
-
-        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public sealed class Coroutine
@@ -144,7 +142,6 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true, keptOnLoad, isPrefab;
@@ -265,7 +262,7 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentTransform; } }
 
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
 

@@ -85,9 +85,6 @@ namespace UnityEngine
             for (float t = 0; t < seconds - dt / 2; t += dt) frame(dt);
         }
 
-        /// <summary>The active scene object of that name, or null.</summary>
-        public static GameObject find(string name) { return GameObject.Find(name); }
-
         public static IEnumerable<GameObject> sceneObjects() { return new List<GameObject>(objects.FindAll(o => !o.destroyed)); }
 
         static List<Component> live()
@@ -217,7 +214,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.activeSelfFlag = source.activeSelfFlag;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localScale = source.transform.localScale;

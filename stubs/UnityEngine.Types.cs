@@ -81,7 +81,6 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
         public static void InitState(int seed) { generator = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 
     public class Texture2D : Object
@@ -306,13 +305,11 @@ namespace UnityEngine
     /// <summary>No network here: every download completes at once with its error set.</summary>
     public class WWW : CustomYield
     {
-        public string url { get; private set; }
         public string error { get; private set; }
         public Texture2D texture { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             error = "no network: " + url;
         }
 
