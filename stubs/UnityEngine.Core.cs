@@ -62,7 +62,7 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        internal bool awoken, started;
+        internal bool started;
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -82,7 +82,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine(this, routine);
+            Coroutine c = new Coroutine(routine);
             coroutines.Add(c);
             c.step();
             return c;
@@ -91,13 +91,12 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitFor;
         internal bool done;
         internal int yieldFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
+        internal Coroutine(IEnumerator routine) { stack.Push(routine); }
 
         internal bool ready()
         {

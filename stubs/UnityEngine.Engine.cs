@@ -85,7 +85,7 @@ namespace UnityEngine
             for (float t = 0; t < seconds - dt / 2; t += dt) frame(dt);
         }
 
-        public static IEnumerable<GameObject> sceneObjects() { return new List<GameObject>(objects.FindAll(o => !o.destroyed)); }
+        public static IEnumerable<GameObject> sceneObjects() { return objects.FindAll(o => !o.destroyed); }
 
         static List<Component> live()
         {
@@ -111,13 +111,13 @@ namespace UnityEngine
         internal static void awakeIfActive(Component c)
         {
             if (buildingScene || !c.gameObject.activeInHierarchy) pendingAwake.Add(c);
-            else { c.awoken = true; call(c, "Awake"); }
+            else call(c, "Awake");
         }
 
         static void runAwakes()
         {
             foreach (Component c in new List<Component>(pendingAwake))
-                if (c && c.gameObject.activeInHierarchy) { pendingAwake.Remove(c); c.awoken = true; call(c, "Awake"); }
+                if (c && c.gameObject.activeInHierarchy) { pendingAwake.Remove(c); call(c, "Awake"); }
         }
 
         internal static void destroyLater(Object obj) { toDestroy.Add(obj); }
@@ -225,7 +225,7 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 Component cc = (Component)c.cloneShallow();
                 cc.gameObject = copy;
-                cc.awoken = false; cc.started = false;
+                cc.started = false;
                 cc.coroutines = new List<Coroutine>();
                 copy.components.Add(cc);
                 map[c] = cc;
