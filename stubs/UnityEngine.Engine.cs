@@ -172,7 +172,7 @@ namespace UnityEngine
             if (pendingAsync != null) { pendingAsync.done = true; pendingAsync = null; }
             foreach (GameObject go in new List<GameObject>(objects))
                 if (go.transform.parent == null && !go.keptOnLoad) destroyNow(go);
-                        foreach (string registered in scenes.Keys) if (string.Equals(registered, name, StringComparison.OrdinalIgnoreCase)) sceneName = registered;
+            sceneName = new List<string>(scenes.Keys).Find(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
             Console.WriteLine("[scene] " + sceneName);
             buildingScene = true;
             try { scenes[sceneName](); } finally { buildingScene = false; }
