@@ -55,6 +55,7 @@ public static class Host
             if (named(go, name) && go.activeInHierarchy && go.GetComponent<Button>() is Button b && (button == null || b.interactable))
                 button = b;
         if (button == null) throw new ArgumentException("no active button named " + name);
+        if (!button.interactable) throw new ArgumentException("button " + name + " is off");
         button.onClick.Invoke();
         wait(0.5f);
     }
@@ -90,7 +91,9 @@ public static class Host
 
     public static void slide(string name, float value)
     {
-        find<Slider>(name).GetComponent<Slider>().value = value;
+        Slider slider = find<Slider>(name).GetComponent<Slider>();
+        if (!slider.interactable) throw new ArgumentException("slider " + name + " is off");
+        slider.value = value;
         wait(0.5f);
     }
 
@@ -138,7 +141,7 @@ public static class Host
                 s.Append("  dropdown " + go.name + ": [" + string.Join(", ", options) + "] chosen " + d.value + "\n");
             }
             if (go.GetComponent<InputField>() is InputField f) s.Append("  input " + go.name + ": " + f.text + "\n");
-            if (go.GetComponent<Slider>() is Slider sl) s.Append("  slider " + go.name + ": " + sl.value + "\n");
+            if (go.GetComponent<Slider>() is Slider sl) s.Append("  slider " + go.name + ": " + sl.value + (sl.interactable ? "" : " (off)") + "\n");
             if (go.GetComponent<Button>() is Button b) buttons.Add(b.interactable ? go.name : go.name + " (off)");
             foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) taps.Add(go.name);
         }
