@@ -73,13 +73,12 @@ public class squadBuilderCreate : MonoBehaviour {
             var musicObj = GameObject.FindWithTag("music");
             if (musicObj)
                 musicObj.GetComponent<music>().buttonClick();
-            // Escape closes the save panel and the chooser. If the chooser was not open, it also
-            // leaves the scene, even when the save panel was just closed.
+            // Escape closes the save panel or the chooser. With neither open, it leaves the scene.
             if (saveSquadPanel.activeSelf)
             {
                 saveSquadPanel.SetActive(false);
             }
-            if (playerChooser.activeSelf)
+            else if (playerChooser.activeSelf)
             {
                 playerChooser.SetActive(false);
             }
@@ -290,13 +289,13 @@ public class squadBuilderCreate : MonoBehaviour {
             {
                 fingerStartTime = Time.time;
                 fingerStartPos = Input.GetTouch(0).position;
-                isSwipe = true;
+                isSwipe = false;
             }
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                // Any movement marks the touch as a non-swipe. The test below treats that as a
-                // tap.
-                isSwipe = false;
+                // Any movement marks the touch as a swipe. The test below still takes it as a tap
+                // when it was short in time or distance.
+                isSwipe = true;
             }
             if (Input.GetTouch(0).phase == TouchPhase.Ended)
             {

@@ -545,6 +545,14 @@ public class jobTests
         Transform grid = Host.find<Transform>("gridWithElements").transform;
         Assert.Equal(11, grid.childCount);
         Assert.Equal("LoadMorePlayers", grid.GetChild(10).name);
+        // a drag over the list that ends on a card picks no one
+        Vector2 at = grid.GetChild(0).position;
+        Input.queueTouch(new Touch { phase = TouchPhase.Began, position = at + new Vector2(60, 0) });
+        Input.queueTouch(new Touch { phase = TouchPhase.Moved, position = at });
+        Input.queueTouch(new Touch { phase = TouchPhase.Moved, position = at });
+        Input.queueTouch(new Touch { phase = TouchPhase.Ended, position = at });
+        Host.wait(0.5f);
+        Assert.True(Game.shown("PlayerChooser"));
         Host.tap("LoadMorePlayers");
         Assert.Equal(2, grid.childCount);
         Host.pick("QualityDropdown", 3);
@@ -588,6 +596,10 @@ public class jobTests
         Host.tap("GK-1");
         Host.click("Search");
         Host.tap("0");
+        Host.click("SaveSquad");
+        Host.escape();
+        Assert.Equal("CreateSquad", Engine.sceneName);
+        Assert.False(Game.shown("SaveSquadPanel"));
         Host.click("SaveSquad");
         Host.type("SquadNameInput", "   ");
         Host.click("SaveOk");
