@@ -100,7 +100,7 @@ public class squadPlayerLoader : MonoBehaviour {
 		playerDefensiveObject = transform.GetChild (0).GetChild (10).gameObject;
 		playerPhysicalObject = transform.GetChild (0).GetChild (11).gameObject;
 
-		gameObject.AddComponent<playerController>();
+		if (!GetComponent<playerController>()) gameObject.AddComponent<playerController>();
 		gameObject.GetComponent<playerController>().setCard(tempCode1,gameObject);
 
 		// The class code decides which table is queried.
@@ -113,7 +113,6 @@ public class squadPlayerLoader : MonoBehaviour {
 		// so it must be numeric.
 		ArrayList results = db.SingleSelectWhere(list,"*","name","=","\""+tempCode3.Replace("\"", "\"\"")+"\" AND RATING="+tempCode2+"");
                     
-		// If no row matches, the fields keep whatever the previous call left.
 		if (results.Count > 0)
 		{
 			// Columns 1 to 13 are name, rating, position, the six stats, nation, club, face and
@@ -133,6 +132,8 @@ public class squadPlayerLoader : MonoBehaviour {
 			League = ((string[])results[0]) [13];
 		}
 		db.CloseDB();
+		// An id that matches no row leaves the card as it was.
+		if (results.Count == 0) return;
 
 		playerName = Name.ToUpper();
 		playerRating = Rating;

@@ -504,6 +504,8 @@ public class jobTests
     {
         Game.fresh();
         string[] alpha = Game.preset("Golden Eleven");
+        // a saved player that matches no row leaves only his own slot unfilled
+        alpha[0] = "r99Nobody";
         Game.squad("Alpha", "4-4-2", alpha);
         Game.squad("Beta", "4-3-3", Game.preset("Valley Stars"));
         Host.boot("SquadBuilderMain");
