@@ -601,6 +601,9 @@ public class preMatchMain : MonoBehaviour
         }
         buttonSq1.GetComponent<Outline>().enabled = false;
         buttonSq2.GetComponent<Outline>().enabled = true;
+        // Showing the opponent relabels the button to PLAY, which starts the match, so the tactic
+        // is saved here.
+        PlayerPrefs.SetInt("t1Tactic", t1Tactic);
         loadSquad(team2, true);
         loadFormation();
         StartCoroutine(setValues(true));
@@ -624,8 +627,8 @@ public class preMatchMain : MonoBehaviour
             }
             squadTwoClick();
             shouldPlay = true;
-            // The tactic is saved at this point, so changes made after viewing the opponent do not
-            // reach the match. The slider stays locked until squad one is shown again.
+            // squadTwoClick saves the tactic, so the match takes the one set before the opponent
+            // was last shown. The slider stays locked until squad one is shown again.
             PlayerPrefs.SetInt("t1Tactic", t1Tactic);
         }
         else if (playButton.GetComponentInChildren<Text>().text == "PLAY")

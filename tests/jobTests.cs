@@ -684,8 +684,12 @@ public class jobTests
         Host.click("Squad1");
         Assert.True(Game.get<Slider>("Tactic").interactable);
         Assert.Equal(3, Game.get<Slider>("Tactic").value);
+        Host.slide("Tactic", -4);
+        Host.click("Squad2");
+        Host.wait(0.5f);
         Host.click("Play");
         Assert.Equal("Match", Engine.sceneName);
+        Assert.Equal(-4, PlayerPrefs.GetInt("t1Tactic"));
     }
 
     [Fact]
