@@ -83,7 +83,6 @@ public class onSelectPack : MonoBehaviour {
                         break;
                     case TouchPhase.Canceled:
                         isSwipe = false;
-                        onPackTouch();
                         break;
 
                     case TouchPhase.Ended:
@@ -144,7 +143,7 @@ public class onSelectPack : MonoBehaviour {
     public void onPackTouch()
     {
 
-        if (enabledClick && hit.collider && hit.collider.tag == "Pack")
+        if (enabledClick && hit.collider && hit.collider.tag == "Pack" && !panel.activeInHierarchy)
         {
             // On a later year, the count is reset before the daily check is skipped; the year is
             // compared with "PackYear", which this code only reads.
@@ -182,7 +181,8 @@ public class onSelectPack : MonoBehaviour {
     private void ShowRewardAd()
     {
         var options = new ShowOptions { resultCallback = HandleShowResult };
-        // The panel stays visible while waiting and blocks swipes, through the check in Update.
+        // The panel stays visible while waiting and blocks swipes and taps, through the checks in
+        // Update and onPackTouch.
         // The coroutine and HandleShowResult both hide it again.
         panel.SetActive(true);
         StartCoroutine(WaitUntilAdIsLoaded(options));

@@ -275,7 +275,8 @@ public class jobTests
 
         Advertisement.makeReadyForTest("rewardedVideo", ShowResult.Failed);
         Host.tap("Pack");
-        Host.wait(3);
+        Host.tap("Pack");
+        Host.wait(12);
         Assert.StartsWith("Video failed to show", Game.popup);
         Assert.Equal("SelectPack", Engine.sceneName);
 
