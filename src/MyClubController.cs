@@ -173,6 +173,7 @@ public class MyClubController : MonoBehaviour
       // text.
       var rows = db.MultipleSelectWhere("LEAGUES","*","ID"," != '","NONE'",1);
       if(rows.Count>0) {
+          dropdownLeague.GetComponent<Dropdown>().options.Clear();
           for (int i=0;i<rows.Count;i++) {
               dropdownLeague.GetComponent<Dropdown>().options.Add(new Dropdown.OptionData((string)rows[i]));
           }

@@ -255,6 +255,7 @@ public class homeButtons : MonoBehaviour
         ArrayList leagueList = db.MultipleSelectWhere("LEAGUES", "*", "ID", " != '", "NONE'", 1);
         if (leagueList.Count > 0)
         {
+            dropdownLeague.GetComponent<Dropdown>().options.Clear();
             for (int i = 0; i < leagueList.Count; i++)
             {
                 dropdownLeague.GetComponent<Dropdown>().options.Add(new Dropdown.OptionData((string) leagueList[i]));

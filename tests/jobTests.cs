@@ -69,6 +69,7 @@ public class jobTests
         Assert.False(Game.shown("NamePanel"));
 
         Host.click("EditClub");
+        Assert.Single(league.options, o => o.text == "Premier League");
         Host.type("ClubNameInput", "   ");
         Host.click("NameOk");
         Assert.Equal("Lions FC", PlayerPrefs.GetString("clubName"));
@@ -438,6 +439,8 @@ public class jobTests
         Assert.Equal(Game.clubId("Deportivo Costa"), PlayerPrefs.GetInt("ClubImg").ToString());
         Assert.True(Game.shown("Menu"));
         Assert.False(Game.shown("NamePanel"));
+        Host.click("ChangeName");
+        Assert.Single(Game.get<Dropdown>("LeagueDropdown").options, o => o.text == "Premier League");
     }
 
     [Fact]
