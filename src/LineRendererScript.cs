@@ -39,8 +39,8 @@ public class LineRendererScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The order of these adds matters: Update pairs the i-th renderer with lines[i], so it
-        // must match the order renderers are made in getCurrentLength.
+        // The order of these adds matters: Update pairs each renderer with the next non-empty entry
+        // of lines, so it must match the order renderers are made in getCurrentLength.
         lines = new List<GameObject[]>();
         lines.Add(line1);
         lines.Add(line2);
@@ -73,11 +73,11 @@ public class LineRendererScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // i only stays in step with lines if no entry was skipped when renderers were made; an
-        // empty array before a filled one shifts every later pairing.
+        // Empty arrays got no renderer, so they are skipped here to keep i in step with lines.
         int i = 0;
         foreach (LineRenderer lR in lineRenderers)
         {
+            while (lines[i].Length == 0) i++;
             string club1 = lines[i][0].GetComponent<squadPlayerLoader>().Club;
             string nation1 = lines[i][0].GetComponent<squadPlayerLoader>().Nation;
             string league1 = lines[i][0].GetComponent<squadPlayerLoader>().League;

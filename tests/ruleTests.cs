@@ -158,6 +158,14 @@ public class ruleTests
             Host.wait(0.1f);
             Assert.True(colour == link.material.color, string.Join(",", a) + " with " + string.Join(",", b) + ": " + link.material.color);
         }
+
+        // a link array left empty before a filled one gets no renderer, and the next pair keeps its own
+        LineRendererScript gap = new GameObject("Gap").AddComponent<LineRendererScript>();
+        gap.line2 = new[] { Game.get<squadPlayerLoader>("ST-1").gameObject, Game.get<squadPlayerLoader>("ST-2").gameObject };
+        setLinked("ST-1", "10", "14", "13");
+        setLinked("ST-2", "10", "18", "53");
+        Host.wait(0.1f);
+        Assert.True(Color.green == gap.transform.GetChild(0).GetComponent<LineRenderer>().material.color);
     }
 
     [Fact]
