@@ -70,6 +70,11 @@ public class unityAdManager : MonoBehaviour
 			string adUnitId;
 			adUnitId = "YOUR_BANNER_AD_UNIT_ID";
 
+			// A banner hidden by hideBanner is destroyed before it is replaced, so its resources are
+			// released.
+			if (bannerView != null) {
+				bannerView.Destroy ();
+			}
 			// Create a banner at the bottom of the screen.
 			if (Screen.width > 720) {
 				bannerView = new BannerView (adUnitId, AdSize.SmartBanner, AdPosition.Bottom);

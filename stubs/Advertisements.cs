@@ -100,6 +100,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { AdLog.record("banner load " + adUnitId + " (" + string.Join(",", request.Keywords) + ")"); }
         public void Hide() { AdLog.record("banner hide"); }
+        public void Destroy() { AdLog.record("banner destroy"); }
     }
 
     public class InterstitialAd
