@@ -24,10 +24,12 @@ public class LoadMyPlayerImages : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarts all three downloads so new URLs set after Start take effect.
+    /// Stops the downloads in flight and restarts all three, so new URLs set after Start take effect
+    /// and an older download cannot finish last.
     /// </summary>
     public void startLoadingForced()
     {
+        StopAllCoroutines();
         StartCoroutine(LoadPlayerImage());
         StartCoroutine(LoadNationImage());
         StartCoroutine(LoadClubImage());

@@ -1239,12 +1239,12 @@ private List<string> notCounterAttack(bool willScore){
 
 			if (playerOut.Count > 0) {
 				// Column 12 of the player row holds the image id. If no row matches, Face keeps
-				// the value from an earlier goal.
+				// the value from an earlier goal, or stays null before the first.
 				this.Face = ((string[])playerOut [0]) [12]; 
 			}
 
 			// The first character of the image id selects which of the two image paths is used.
-			if(Face.Substring(0,1) == "p"){
+			if(Face != null && Face.Substring(0,1) == "p"){
 				positionText = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/B1BA185F-AD7C-4128-8A64-746DE4EC5A82/2018/fut/playerheads/html5/single/134x134/" + this.Face + ".png";
 			}
 			else{

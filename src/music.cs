@@ -16,6 +16,7 @@ public class music : MonoBehaviour
     // exists.
     if (objects.Length>1) {
       Destroy(this.gameObject);
+      return;
     }
 
     DontDestroyOnLoad(this.gameObject);

@@ -87,6 +87,8 @@ namespace UnityEngine
             c.step();
             return c;
         }
+
+        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public sealed class Coroutine
