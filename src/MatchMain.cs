@@ -1212,7 +1212,7 @@ private List<string> notCounterAttack(bool willScore){
 		this.newPrefab.transform.SetParent (gridParent.transform, false);
 		this.newPrefab.transform.GetChild (0).GetComponent<Text> ().text = matchText;
 		// Only cards whose second child has a Text get the minute stamped. Button cards skip this.
-		if (newPrefab.transform.childCount > 1 && (this.newPrefab.transform.GetChild (1).GetComponent<Text> ()) != (null)) {
+		if (newPrefab.transform.childCount > 1 && this.newPrefab.transform.GetChild (1).GetComponent<Text> () != null) {
 			this.newPrefab.transform.GetChild (1).GetComponent<Text> ().text = this.timer.text;
 
 		}
@@ -1298,10 +1298,9 @@ private List<string> notCounterAttack(bool willScore){
 	/// Moves the slider and label to a given tactic without changing t1Tactic. The bands are: ≤-5
 	/// park the bus, -4..-2 defensive, -1..1 neutral, 2..4 attacking, ≥5 all out.
 	/// </summary>
-	public void sliderChangeManual(int setter){
+	public void sliderChangeManual(int sliderValue){
 			
-		int sliderValue = (int) setter;
-		this.strategySlide.value = (int) sliderValue;
+		this.strategySlide.value = sliderValue;
 		if (sliderValue <= -5) {
 			this.strategyText.text = "<color=#ff0000>PARK THE BUS</color>";
 		} else if (sliderValue <= -2) {

@@ -25,7 +25,7 @@ public class MyClubController : MonoBehaviour
   {
     if (Input.GetKeyDown(KeyCode.Escape)) {
       GameObject music = GameObject.FindWithTag("music");
-      if ((bool) music) {
+      if (music) {
         music.GetComponent<music>().buttonClick();
       }
       SceneManager.LoadScene("StartScene");
@@ -34,14 +34,14 @@ public class MyClubController : MonoBehaviour
 
 
   /// <summary>
-  /// Only the space character (32) counts. Tabs and other whitespace make this return false, and an
+  /// Only the space character counts. Tabs and other whitespace make this return false, and an
   /// empty string returns true.
   /// </summary>
   public bool ConsistsOfWhiteSpace(string s)
   {
      foreach (char c in s)
      {
-        if (c != 32)
+        if (c != ' ')
         {
            return false;
         }
@@ -86,13 +86,13 @@ public class MyClubController : MonoBehaviour
     db.CloseDB();
 
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
 
     NamePanel.SetActive(false);
-    if ((bool) toHide1) {
+    if (toHide1) {
       toHide1.SetActive(true);
     }
   }
@@ -102,12 +102,12 @@ public class MyClubController : MonoBehaviour
     updateClubName();
 
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
     NamePanel.SetActive(false);
-    if ((bool) toHide1) {
+    if (toHide1) {
       toHide1.SetActive(true);
     }
   }
@@ -117,12 +117,12 @@ public class MyClubController : MonoBehaviour
     updateClubName();
 
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
     DeletePanel.SetActive(false);
-    if ((bool) toHide1) {
+    if (toHide1) {
       toHide1.SetActive(true);
     }
   }
@@ -130,7 +130,7 @@ public class MyClubController : MonoBehaviour
   public void goBackDialog()
   {
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
@@ -140,7 +140,7 @@ public class MyClubController : MonoBehaviour
   public void myPlayersDialog()
   {
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
@@ -150,7 +150,7 @@ public class MyClubController : MonoBehaviour
   public void showChangeNameDialog()
   {
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
@@ -159,7 +159,7 @@ public class MyClubController : MonoBehaviour
     addLeagues();
     addClubs();
     NamePanel.SetActive(true);
-    if ((bool) toHide1) {
+    if (toHide1) {
       toHide1.SetActive(false);
     }
   }
@@ -231,12 +231,12 @@ public class MyClubController : MonoBehaviour
   public void showDeleteClubDialog()
   {
     GameObject music = GameObject.FindWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 
     DeletePanel.SetActive(true);
-    if ((bool) toHide1) {
+    if (toHide1) {
       toHide1.SetActive(false);
     }
   }

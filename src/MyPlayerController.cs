@@ -82,27 +82,27 @@ public class MyPlayerController : MonoBehaviour
     // The cast applies to the count before dividing, so this is float division. For example 15 of
     // 60 gives 25%, and Mathf.Round takes 2.5 to 2 (half to even). A max of 0 gives Infinity or
     // NaN in the text.
-    Rare.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countR*1 / maxCountR*100)).ToString()+"%";
+    Rare.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countR / maxCountR*100)).ToString()+"%";
 
-    Common.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countN*1 / maxCountN*100)).ToString()+"%";
+    Common.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countN / maxCountN*100)).ToString()+"%";
 
-    Informs.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countI*1 / maxCountI*100)).ToString()+"%";
+    Informs.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countI / maxCountI*100)).ToString()+"%";
 
-    Legends.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countL*1 / maxCountL*100)).ToString()+"%";
+    Legends.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countL / maxCountL*100)).ToString()+"%";
 
-    OnesToWatch.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countO*1 / maxCountO*100)).ToString()+"%";
+    OnesToWatch.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countO / maxCountO*100)).ToString()+"%";
 
-    Scream.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countS*1 / maxCountS*100)).ToString()+"%";
+    Scream.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countS / maxCountS*100)).ToString()+"%";
 
-    PTG.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countP*1 / maxCountP*100)).ToString()+"%";
+    PTG.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countP / maxCountP*100)).ToString()+"%";
 
-    TOTGS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countT*1 / maxCountT*100)).ToString()+"%";
+    TOTGS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countT / maxCountT*100)).ToString()+"%";
 
-    FUTMAS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countF*1 / maxCountF*100)).ToString()+"%";
+    FUTMAS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countF / maxCountF*100)).ToString()+"%";
 
-    TOTY.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countY*1 / maxCountY*100)).ToString()+"%";
+    TOTY.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countY / maxCountY*100)).ToString()+"%";
 
-    TOTS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countX*1 / maxCountX*100)).ToString()+"%";
+    TOTS.transform.GetChild(1).GetComponent<Text>().text = (Mathf.Round((float) countX / maxCountX*100)).ToString()+"%";
 
 
 
@@ -113,7 +113,7 @@ public class MyPlayerController : MonoBehaviour
     // Escape goes back to the club screen, the same as goBackDialog.
     if (Input.GetKeyDown(KeyCode.Escape)) {
       GameObject music = GameObject.FindGameObjectWithTag("music");
-      if ((bool) music) {
+      if (music) {
         music.GetComponent<music>().buttonClick();
       }
 
@@ -126,7 +126,7 @@ public class MyPlayerController : MonoBehaviour
   public void goBackDialog()
   {
     GameObject music = GameObject.FindGameObjectWithTag("music");
-    if ((bool) music) {
+    if (music) {
       music.GetComponent<music>().buttonClick();
     }
 

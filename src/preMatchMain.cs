@@ -673,9 +673,8 @@ public class preMatchMain : MonoBehaviour
         }
     }
 
-    public void sliderChangeManual(int setter)
+    public void sliderChangeManual(int tacticValue)
     {
-        int tacticValue = setter;
         // Setting the value can fire the slider's change event, so it goes through sliderChange as
         // well.
         strategySlide.value = tacticValue;
