@@ -218,7 +218,6 @@ public class FillSquadPlayerScroll : MonoBehaviour {
 
                     // The saved-players database is closed above, so the player database is opened
                     // separately for each card.
-                    db = GetComponent<dbAccess>();
                     db.OpenDB("players18.db");
                     ArrayList reader = db.SingleSelectWhere(list, "*", "name", "=",
                         "\"" + playerNameSql.Replace("\"", "\"\"") + "\"" + " AND RATING=" + playerRate);

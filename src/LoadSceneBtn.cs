@@ -86,18 +86,12 @@ public class LoadSceneBtn : MonoBehaviour {
     {
         windowShow windowShow = GetComponent<windowShow>();
 
-        loadPlayerImageFull p1_script = player1.GetComponent<loadPlayerImageFull>();
-        selectedPlayer1 = p1_script.forSave;
-        loadPlayerImageFull p2_script = player2.GetComponent<loadPlayerImageFull>();
-        selectedPlayer2 = p2_script.forSave;
-        loadPlayerImageFull p3_script = player3.GetComponent<loadPlayerImageFull>();
-        selectedPlayer3 = p3_script.forSave;
-        loadPlayerImageFull p4_script = player4.GetComponent<loadPlayerImageFull>();
-        selectedPlayer4 = p4_script.forSave;
-        loadPlayerImageFull p5_script = player5.GetComponent<loadPlayerImageFull>();
-        selectedPlayer5 = p5_script.forSave;
-        loadPlayerImageFull p6_script = player6.GetComponent<loadPlayerImageFull>();
-        selectedPlayer6 = p6_script.forSave;
+        selectedPlayer1 = player1.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer2 = player2.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer3 = player3.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer4 = player4.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer5 = player5.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer6 = player6.GetComponent<loadPlayerImageFull>().forSave;
 
         dbAccess db = GetComponent<dbAccess>();
         db.OpenStaticDB("savedPacks18.db");

@@ -125,7 +125,6 @@ public class loadSelectedPack : MonoBehaviour
         list = GetComponent<playerController>().getClassList(data1);
 
         //Select some player
-        db = GetComponent<dbAccess>();
         db.OpenDB("players18.db");
         // Name and rating together pick the row, since one name can appear at several ratings;
         // double quotes in the name are doubled to stay inside the quoted literal.

@@ -134,8 +134,7 @@ public class MatchMain : MonoBehaviour {
 	/// </summary>
 	private void sortPlayerList(){
 
-		GameObject loadFormation;
-		loadFormation = Resources.Load ("Formations/" + loadPlayersT1[0], typeof(GameObject)) as GameObject;
+		GameObject loadFormation = Resources.Load ("Formations/" + loadPlayersT1[0], typeof(GameObject)) as GameObject;
 
 		// Child 0 of the formation prefab is skipped. The squad list has 12 entries, so the
 		// formation must have 12 children with 11 player positions.
@@ -166,8 +165,7 @@ public class MatchMain : MonoBehaviour {
 
 		//T2
 
-		GameObject loadFormation2;
-		loadFormation2 = Resources.Load ("Formations/" + loadPlayersT2[0], typeof(GameObject)) as GameObject;
+		GameObject loadFormation2 = Resources.Load ("Formations/" + loadPlayersT2[0], typeof(GameObject)) as GameObject;
 
 		for (int i = 1; i <= loadFormation2.transform.childCount - 1; i++) {
 

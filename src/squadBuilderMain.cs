@@ -92,7 +92,6 @@ public class squadBuilderMain : MonoBehaviour {
 	/// </summary>
 	bool isLegitTeam(string teamName) {
 		dbAccess db = GetComponent<dbAccess> ();
-		db = GetComponent<dbAccess> ();
 		// Single quotes are doubled so the name can sit inside a quoted SQL literal. Null passes
 		// through unchanged.
 		string safeName = teamName == null ? teamName : teamName.Replace ("'", "''");

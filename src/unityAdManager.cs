@@ -39,8 +39,7 @@ public class unityAdManager : MonoBehaviour
 
 	public void RequestInterstitial()
 	{
-		string adUnitId;
-		adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
 		// The previous interstitial is destroyed before it is replaced, so its resources are
 		// released.
@@ -67,8 +66,7 @@ public class unityAdManager : MonoBehaviour
 	{
 		// adLoaded blocks a second banner until hideBanner clears the flag.
 		if (!adLoaded) {
-			string adUnitId;
-			adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+			string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
 
 			// A banner hidden by hideBanner is destroyed before it is replaced, so its resources are
 			// released.
