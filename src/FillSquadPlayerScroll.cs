@@ -40,8 +40,8 @@ public class FillSquadPlayerScroll : MonoBehaviour {
     /// rather than appended.
     /// </summary>
     public void UpdateNewLocation() {
-        var value = PlayerPrefs.GetInt("maxSearch");
-        PlayerPrefs.SetInt("maxSearch",value+10);
+        var maxSearch = PlayerPrefs.GetInt("maxSearch");
+        PlayerPrefs.SetInt("maxSearch",maxSearch+10);
         UpdatePlayerScroll();       
     }
     
@@ -171,19 +171,19 @@ public class FillSquadPlayerScroll : MonoBehaviour {
         if (allPlayers.Count > 0) {
             int shownPlayers = 0;
             for (int i = 0; i < allPlayers.Count; i++) {
-                bool continueOrNot = false;
+                bool inFormation = false;
                 // A player already holding a formation slot is skipped, so shownPlayers can be
                 // lower than the row count.
                 foreach (Transform child in formationParent.transform.GetChild(0)) {
                     if (child.tag == "Player") {
                         if (child.GetComponent<LoadMyPlayerImages>().holdingPlayer == allPlayers[i].ToString()) {
-                            continueOrNot = true;
+                            inFormation = true;
                             break;
                         }
                     }
                 }
 
-                if (continueOrNot == false) {
+                if (inFormation == false) {
                     newPrefab = Instantiate(prefab, new Vector3(i * 1.5f, 0, 0), Quaternion.identity);
                     newPrefab.transform.SetParent(scrollParent.transform, false);
                     // Names the card by its row index, so names can skip numbers where players
@@ -219,24 +219,24 @@ public class FillSquadPlayerScroll : MonoBehaviour {
                     // The saved-players database is closed above, so the player database is opened
                     // separately for each card.
                     db.OpenDB("players18.db");
-                    ArrayList reader = db.SingleSelectWhere(list, "*", "name", "=",
+                    ArrayList rows = db.SingleSelectWhere(list, "*", "name", "=",
                         "\"" + playerNameSql.Replace("\"", "\"\"") + "\"" + " AND RATING=" + playerRate);
                     db.CloseDB();
                     // When no row matches, the fields keep the previous card's values.
-                    if (reader.Count > 0) {
-                        string[] playerLink = (string[]) reader[0];
-                        Name = playerLink[1];
-                        Rating = playerLink[2];
-                        Position = playerLink[3];
-                        Pace = playerLink[4];
-                        Shoot = playerLink[5];
-                        Passing = playerLink[6];
-                        Dribbling = playerLink[7];
-                        Defending = playerLink[8];
-                        Physical = playerLink[9];
-                        Nation = playerLink[10];
-                        Club = playerLink[11];
-                        Face = playerLink[12];
+                    if (rows.Count > 0) {
+                        string[] playerRow = (string[]) rows[0];
+                        Name = playerRow[1];
+                        Rating = playerRow[2];
+                        Position = playerRow[3];
+                        Pace = playerRow[4];
+                        Shoot = playerRow[5];
+                        Passing = playerRow[6];
+                        Dribbling = playerRow[7];
+                        Defending = playerRow[8];
+                        Physical = playerRow[9];
+                        Nation = playerRow[10];
+                        Club = playerRow[11];
+                        Face = playerRow[12];
                     }
 
 
@@ -309,8 +309,8 @@ public class FillSquadPlayerScroll : MonoBehaviour {
             }
         }
         else {
-            var gObject = GetComponent<windowShow>();
-            gObject.showToastOnUiThread("No players found, try modifying filter!");
+            var showToast = GetComponent<windowShow>();
+            showToast.showToastOnUiThread("No players found, try modifying filter!");
         }
     }
 }

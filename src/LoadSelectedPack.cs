@@ -74,7 +74,7 @@ public class loadSelectedPack : MonoBehaviour
     private System.Collections.ArrayList result;
 
     private string list;
-    private string data1;
+    private string cardType;
     private string selectedPackToLoad;
 
     public List<string> totsPlayers;
@@ -116,19 +116,19 @@ public class loadSelectedPack : MonoBehaviour
 
         // Splits a key like "g85Smith" into card type "g", rating "85" and name "Smith", matching
         // how loadPlayerImageFull builds forSave.
-        data1 = Player.Substring(0, 1);
-        string data2 = Player.Substring(1, 2);
-        string data3 = Player.Substring(3, Player.Length-3);
+        cardType = Player.Substring(0, 1);
+        string playerRate = Player.Substring(1, 2);
+        string playerNameSql = Player.Substring(3, Player.Length-3);
         
-        GetComponent<playerController>().setCard(data1, thisCard);
+        GetComponent<playerController>().setCard(cardType, thisCard);
         // The card type picks which table in players18.db is searched.
-        list = GetComponent<playerController>().getClassList(data1);
+        list = GetComponent<playerController>().getClassList(cardType);
 
         //Select some player
         db.OpenDB("players18.db");
         // Name and rating together pick the row, since one name can appear at several ratings;
         // double quotes in the name are doubled to stay inside the quoted literal.
-        result = db.SingleSelectWhere(list, "*", "name", "=", "\"" + data3.Replace("\"", "\"\"") + "\" AND RATING=" + data2);
+        result = db.SingleSelectWhere(list, "*", "name", "=", "\"" + playerNameSql.Replace("\"", "\"\"") + "\" AND RATING=" + playerRate);
         if (result.Count > 0)
         {
             Name = ((string[])result[0])[1];
@@ -187,7 +187,7 @@ public class loadSelectedPack : MonoBehaviour
     {
         // Same per-slot reveal delay as the drawn cards: slot n waits n/2 + 0.2 seconds.
         StartCoroutine(FadeTo(1f, float.Parse(name.Substring(name.Length - 1))));
-        GetComponent<playerController>().colorSetter(data1, false, playerNameObject, playerRatingObject, playerPositionObject, playerPaceObject, playerShootObject, playerPassingObject, playerDribblingObject, playerDefensiveObject, playerPhysicalObject);
+        GetComponent<playerController>().colorSetter(cardType, false, playerNameObject, playerRatingObject, playerPositionObject, playerPaceObject, playerShootObject, playerPassingObject, playerDribblingObject, playerDefensiveObject, playerPhysicalObject);
 
         playerNameObject.GetComponent<Text>().text = playerName.ToUpper();
         playerRatingObject.GetComponent<Text>().text = playerRating;

@@ -1122,7 +1122,7 @@ private List<string> notCounterAttack(bool willScore){
 			setTeam = currentAttackTeam;
 		}
 
-		int chick = 0;
+		int tries = 0;
 
 		// The loop runs at least once because the name was just cleared to "".
 		while (prevPlayer == this.currentAttackPlayerName || this.currentAttackPlayerName == "") {
@@ -1190,10 +1190,10 @@ private List<string> notCounterAttack(bool willScore){
 				}
 			}
 
-			chick++;
+			tries++;
 			// An explicit team means an opponent is being named, and a repeat of the previous name
 			// is accepted there.
-			if (team != "" || chick > 7) {
+			if (team != "" || tries > 7) {
 				break;
 			}
 		}
@@ -1228,31 +1228,31 @@ private List<string> notCounterAttack(bool willScore){
 
 			string playerDbTable = GetComponent<playerController> ().getClassList (playerClass);
 
-			string positionText = "";
+			string playerImageUrl = "";
 			dbAccess db = GetComponent<dbAccess>();
 			db.OpenDB ("players18.db");
 			// The name is double-quoted with inner quotes doubled, and the rating is appended
 			// unquoted as a numeric filter.
-			ArrayList playerOut = db.SingleSelectWhere (playerDbTable, "*", "name", "=", "\"" + playerName.Replace ("\"", "\"\"") + "\" AND RATING=" + playerOvr);
+			ArrayList playerRows = db.SingleSelectWhere (playerDbTable, "*", "name", "=", "\"" + playerName.Replace ("\"", "\"\"") + "\" AND RATING=" + playerOvr);
 
-			if (playerOut.Count > 0) {
+			if (playerRows.Count > 0) {
 				// Column 12 of the player row holds the image id. If no row matches, Face keeps
 				// the value from an earlier goal, or stays null before the first.
-				this.Face = ((string[])playerOut [0]) [12]; 
+				this.Face = ((string[])playerRows [0]) [12]; 
 			}
 
 			// The first character of the image id selects which of the two image paths is used.
 			if(Face != null && Face.Substring(0,1) == "p"){
-				positionText = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/B1BA185F-AD7C-4128-8A64-746DE4EC5A82/2018/fut/playerheads/html5/single/134x134/" + this.Face + ".png";
+				playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/B1BA185F-AD7C-4128-8A64-746DE4EC5A82/2018/fut/playerheads/html5/single/134x134/" + this.Face + ".png";
 			}
 			else{
-				positionText = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/B1BA185F-AD7C-4128-8A64-746DE4EC5A82/2018/fut/items/images/players/html5/134x134/" + this.Face + ".png";
+				playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/B1BA185F-AD7C-4128-8A64-746DE4EC5A82/2018/fut/items/images/players/html5/134x134/" + this.Face + ".png";
 			}
 
 
 			db.CloseDB ();
 
-			StartCoroutine(LoadPlayerImage(this.newPrefab.transform.GetChild (2).gameObject, positionText));
+			StartCoroutine(LoadPlayerImage(this.newPrefab.transform.GetChild (2).gameObject, playerImageUrl));
 		
 		}
 

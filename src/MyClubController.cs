@@ -71,10 +71,10 @@ public class MyClubController : MonoBehaviour
     dbAccess db = GetComponent<dbAccess>();
     db.OpenDB("info18.db");
 
-    List<Dropdown.OptionData> options1 = dropdownClub.GetComponent<Dropdown>().options;
+    List<Dropdown.OptionData> clubOptions = dropdownClub.GetComponent<Dropdown>().options;
     // The selected club's display text is the lookup key, so club names must match the NAME column
     // exactly.
-    valueClub = options1[dropdownClub.GetComponent<Dropdown>().value].text;
+    valueClub = clubOptions[dropdownClub.GetComponent<Dropdown>().value].text;
 
     if (valueClub!=string.Empty) {
       var row = db.SingleSelectWhere("CLUBS","*","NAME"," = '",escapeSql(valueClub)+"'");
@@ -190,11 +190,11 @@ public class MyClubController : MonoBehaviour
     // instead.
     if(dropdownLeague.GetComponent<Dropdown>().value!=0) {
       List<Dropdown.OptionData> options = dropdownLeague.GetComponent<Dropdown>().options;
-      string value1 = options[dropdownLeague.GetComponent<Dropdown>().value].text;
+      string leagueName = options[dropdownLeague.GetComponent<Dropdown>().value].text;
       dbAccess db = GetComponent<dbAccess>();
       db.OpenDB("info18.db");
-      var row1 = db.SingleSelectWhere("LEAGUES","*","NAME"," = '",escapeSql(value1)+"'");
-      string leagueId=((string[])row1[0])[0];
+      var leagueRow = db.SingleSelectWhere("LEAGUES","*","NAME"," = '",escapeSql(leagueName)+"'");
+      string leagueId=((string[])leagueRow[0])[0];
       var rows = db.MultipleSelectWhere("CLUBS","*","LEAGUEID"," = '",escapeSql(leagueId)+"'",2);
       // The club list is replaced only when the league has clubs, so an empty result leaves the
       // previous options showing.
@@ -209,12 +209,12 @@ public class MyClubController : MonoBehaviour
       dropdownClub.GetComponent<Dropdown>().RefreshShownValue();
     }else {
       List<Dropdown.OptionData> options = dropdownLeague.GetComponent<Dropdown>().options;
-      string value1 = options[dropdownLeague.GetComponent<Dropdown>().value].text;
+      string leagueName = options[dropdownLeague.GetComponent<Dropdown>().value].text;
       dbAccess db = GetComponent<dbAccess>();
       db.OpenDB("info18.db");
       // This lookup throws if no league is named "Premier League".
-      var row1 = db.SingleSelectWhere("LEAGUES","*","NAME"," = '","Premier League'");
-      string leagueId=((string[])row1[0])[0];
+      var leagueRow = db.SingleSelectWhere("LEAGUES","*","NAME"," = '","Premier League'");
+      string leagueId=((string[])leagueRow[0])[0];
       var rows = db.MultipleSelectWhere("CLUBS","*","LEAGUEID"," = '",escapeSql(leagueId)+"'",2);
       if(rows.Count>0) {
           dropdownClub.GetComponent<Dropdown>().options.Clear();

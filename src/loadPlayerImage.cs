@@ -132,8 +132,8 @@ public class loadPlayerImage : MonoBehaviour
        
 
 
-        dbAccess script1 = GetComponent<dbAccess>(); 
-        script1.OpenDB("players18.db");
+        dbAccess db = GetComponent<dbAccess>(); 
+        db.OpenDB("players18.db");
         
         // The pack defaults to "1" when none has been saved.
         selectedPack = PlayerPrefs.GetString("mySelectedPack", "1");
@@ -141,19 +141,19 @@ public class loadPlayerImage : MonoBehaviour
         {
             // Both draws are uniform over 0..1599 (the upper bound of the integer Random.Range is
             // exclusive), so picking one of them still gives a uniform roll over 0..1599.
-            int selectedListtwo = UnityEngine.Random.Range(0, 1600);
-            int selectedListthree = UnityEngine.Random.Range(0, 1600);
+            int firstRoll = UnityEngine.Random.Range(0, 1600);
+            int secondRoll = UnityEngine.Random.Range(0, 1600);
             // The integer overload gives 0, 1 or 2. Only 1 takes the first draw, and 0 or 2 take
             // the second, so the choice does not change the odds.
             selectedList = UnityEngine.Random.Range(0, 3);
             if (selectedList == 1)
             {
-                selectedList = selectedListtwo;
+                selectedList = firstRoll;
 
             }
             else
             {
-                selectedList = selectedListthree;
+                selectedList = secondRoll;
             }
             // Each pack maps bands of the 0..1599 roll to a class letter. The bands are cumulative
             // upper bounds checked in order. For example, in pack "1" the class "l" takes 0..15
@@ -636,25 +636,25 @@ public class loadPlayerImage : MonoBehaviour
             // can be drawn.
             selectedPlayer = UnityEngine.Random.Range(startRange, maxRange + 1);
 
-            ArrayList post = script1.SingleSelectWhere(list, "*", "id", "=", selectedPlayer.ToString());
+            ArrayList rows = db.SingleSelectWhere(list, "*", "id", "=", selectedPlayer.ToString());
 
             // If no row matches the id, the fields keep the previous draw's values. For any slot
             // after the first, that previous name is already in choosenPlayers, so the draw is
             // rejected below and retried.
-            if (post.Count > 0)
+            if (rows.Count > 0)
             {
-                Name = ((string[])post[0])[1];
-                Rating = ((string[])post[0])[2];
-                Position = ((string[])post[0])[3];
-                Pace = ((string[])post[0])[4];
-                Shoot = ((string[])post[0])[5];
-                Passing = ((string[])post[0])[6];
-                Dribbling = ((string[])post[0])[7];
-                Defending = ((string[])post[0])[8];
-                Physical = ((string[])post[0])[9];
-                Nation = ((string[])post[0])[10];
-                Club = ((string[])post[0])[11];
-                Face = ((string[])post[0])[12];
+                Name = ((string[])rows[0])[1];
+                Rating = ((string[])rows[0])[2];
+                Position = ((string[])rows[0])[3];
+                Pace = ((string[])rows[0])[4];
+                Shoot = ((string[])rows[0])[5];
+                Passing = ((string[])rows[0])[6];
+                Dribbling = ((string[])rows[0])[7];
+                Defending = ((string[])rows[0])[8];
+                Physical = ((string[])rows[0])[9];
+                Nation = ((string[])rows[0])[10];
+                Club = ((string[])rows[0])[11];
+                Face = ((string[])rows[0])[12];
                 // The base score is the sum of rating and the six stats. int.Parse throws if any
                 // column is not an integer string.
                 cardScoreCurrent = int.Parse(Rating) + int.Parse(Pace) + int.Parse(Shoot)
@@ -681,10 +681,10 @@ public class loadPlayerImage : MonoBehaviour
                 {
                     // Class "r" is scaled by rating. 89+ gives ×22, 85..88 gives ×24, 82..84 gives
                     // ×8, and anything lower gives ×4.
-                    int rel = int.Parse(Rating);
-                    if (rel >= 89) { cardScoreCurrent = cardScoreCurrent * 22; }
-                    else if (rel >= 85) { cardScoreCurrent = cardScoreCurrent * 24; }
-                    else if (rel > 81) { cardScoreCurrent = cardScoreCurrent * 8; }
+                    int ratingValue = int.Parse(Rating);
+                    if (ratingValue >= 89) { cardScoreCurrent = cardScoreCurrent * 22; }
+                    else if (ratingValue >= 85) { cardScoreCurrent = cardScoreCurrent * 24; }
+                    else if (ratingValue > 81) { cardScoreCurrent = cardScoreCurrent * 8; }
                     else { cardScoreCurrent = cardScoreCurrent * 4; }
                 }
                 else if (selectedPlayers[i, 12] == "l")
@@ -776,7 +776,7 @@ public class loadPlayerImage : MonoBehaviour
 		    i++;
         }
 
-		script1.CloseDB();
+		db.CloseDB();
     }
 	
 	void selectPlayer()
@@ -846,7 +846,7 @@ public class loadPlayerImage : MonoBehaviour
     {
         int maxr = 0;
         int maxq = 0;
-		int selectedP=0;
+		int bestIndex=0;
         // Only the six filled rows are scanned; rows 6..8 of selectedPlayers stay null.
         for (int j = 0; j < 6; j++)
         {
@@ -858,10 +858,10 @@ public class loadPlayerImage : MonoBehaviour
             {
                 maxr = int.Parse(selectedPlayers[j, 1]);
                 maxq = int.Parse(selectedPlayers[j, 13]);
-                selectedP = j;
+                bestIndex = j;
             }
         }
-		return selectedP;
+		return bestIndex;
     }
 	
 	/// <summary>

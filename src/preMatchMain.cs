@@ -75,8 +75,8 @@ public class preMatchMain : MonoBehaviour
     {
         // An empty or unknown formation name makes Resources.Load return null, and Instantiate
         // then fails.
-        UnityEngine.Object f = Resources.Load("Formations/" + formation, typeof(GameObject)) as GameObject;
-        GameObject newFormation = Instantiate(f, new Vector3(-185f, 531f, 20), Quaternion.identity) as GameObject;
+        UnityEngine.Object formationPrefab = Resources.Load("Formations/" + formation, typeof(GameObject)) as GameObject;
+        GameObject newFormation = Instantiate(formationPrefab, new Vector3(-185f, 531f, 20), Quaternion.identity) as GameObject;
         // Old formations are destroyed by Destroy, which only takes effect at the end of the
         // frame. Because of this, GetChild(0) can still be the old formation until then, and
         // setValues waits before walking it.
@@ -173,7 +173,7 @@ public class preMatchMain : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (loadPlayers.Count > 0)
         {
-            int act = 0;
+            int slot = 0;
             // Only children tagged "Player" consume a slot. Their order must match the eleven
             // columns, and more than eleven would overflow loadPlayers.
             foreach (Transform positionHolder in mySquad.transform.GetChild(0))
@@ -182,11 +182,11 @@ public class preMatchMain : MonoBehaviour
                 {
                     // An empty slot leaves that position without a player, so its rating stays
                     // empty.
-                    if (loadPlayers[act] != String.Empty)
+                    if (loadPlayers[slot] != String.Empty)
                     {
-                        positionHolder.GetComponent<squadPlayerLoader>().setPlayer(loadPlayers[act]);
+                        positionHolder.GetComponent<squadPlayerLoader>().setPlayer(loadPlayers[slot]);
                     }
-                    act++;
+                    slot++;
                 }
             }
         }

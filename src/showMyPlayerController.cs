@@ -25,8 +25,8 @@ public class showMyPlayerController : MonoBehaviour
     {
         // Moves the page window on by 10 entries and reloads the same scene so it is redrawn with
         // the new offset.
-        int selectedPack = PlayerPrefs.GetInt("maxPack");
-        PlayerPrefs.SetInt("maxPack", selectedPack + 10);
+        int maxPack = PlayerPrefs.GetInt("maxPack");
+        PlayerPrefs.SetInt("maxPack", maxPack + 10);
         SceneManager.LoadScene("ShowMyPlayers");
     }
 

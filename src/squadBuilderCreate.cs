@@ -120,10 +120,10 @@ public class squadBuilderCreate : MonoBehaviour {
     /// </summary>
     void setPositionDefault(string myPos)
     {
-        var temp = dropdownPosition.GetComponent<Dropdown>().options;
-        for (int i = 0;i < temp.Count;i++)
+        var options = dropdownPosition.GetComponent<Dropdown>().options;
+        for (int i = 0;i < options.Count;i++)
         {
-            if (temp[i].text == myPos)
+            if (options[i].text == myPos)
             {
                 dropdownPosition.GetComponent<Dropdown>().value = i;
                 dropdownPosition.GetComponent<Dropdown>().RefreshShownValue();
@@ -383,7 +383,7 @@ public class squadBuilderCreate : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (loadPlayers.Count > 0)
         {
-            int counter_1 = 0;
+            int slot = 0;
             // Saved players are matched to slots by the order of Player-tagged children. This is
             // the same order saveSquad writes them in, so the prefab's child order must not change
             // between save and load.
@@ -392,9 +392,9 @@ public class squadBuilderCreate : MonoBehaviour {
                 if (x.tag == "Player")
                 {
                     // An empty entry stands for an unfilled slot and is left untouched.
-                    if (loadPlayers[counter_1] != string.Empty)
-                        x.GetComponent<squadPlayerLoader>().setPlayer(loadPlayers[counter_1]);
-                    counter_1++;
+                    if (loadPlayers[slot] != string.Empty)
+                        x.GetComponent<squadPlayerLoader>().setPlayer(loadPlayers[slot]);
+                    slot++;
                 }
             }
         }
@@ -746,8 +746,8 @@ public class squadBuilderCreate : MonoBehaviour {
     {
         // The prefab is looked up by the formation name shown in the dropdown, so Start must run
         // loadSquad first for a saved formation to take effect.
-        Object objA = Resources.Load("Formations/"+dropdownTextFormation.text, typeof(GameObject)) as GameObject;
-        GameObject a = Instantiate(objA, new Vector3(-185, 531, 20), Quaternion.identity) as GameObject;
+        Object formationPrefab = Resources.Load("Formations/"+dropdownTextFormation.text, typeof(GameObject)) as GameObject;
+        GameObject newFormation = Instantiate(formationPrefab, new Vector3(-185, 531, 20), Quaternion.identity) as GameObject;
 
         // destruct children
         if (mySquad.transform.childCount != 0)
@@ -760,10 +760,10 @@ public class squadBuilderCreate : MonoBehaviour {
             }
         }
 
-        a.transform.SetParent(mySquad.transform, false);
-        a.transform.name = dropdownTextFormation.text;
+        newFormation.transform.SetParent(mySquad.transform, false);
+        newFormation.transform.name = dropdownTextFormation.text;
 
-        setDefaultPositions(a.transform);
+        setDefaultPositions(newFormation.transform);
     }
 
     private void setDefaultPositions(Transform obj)

@@ -108,8 +108,8 @@ public class squadBuilderMain : MonoBehaviour {
 			for (int i = 0; i <= 12; i++) {
 				if (((string[])names [0]) [i] == string.Empty || ((string[])names [0]) [i] == null) {
 					db.CloseDB ();
-					windowShow thatthis = GetComponent<windowShow> ();
-					thatthis.showToastOnUiThread ("Squad '" + teamName + "' is not completed!\nMake sure player is set to every position!", null);
+					windowShow showToast = GetComponent<windowShow> ();
+					showToast.showToastOnUiThread ("Squad '" + teamName + "' is not completed!\nMake sure player is set to every position!", null);
 					return false;
 				}
 			}
@@ -143,8 +143,8 @@ public class squadBuilderMain : MonoBehaviour {
 			playPanel.SetActive (true);
 		else
 		{
-			windowShow thatthis = GetComponent<windowShow> ();
-			thatthis.showToastOnUiThread ("Create squad before you try to play match!", null);
+			windowShow showToast = GetComponent<windowShow> ();
+			showToast.showToastOnUiThread ("Create squad before you try to play match!", null);
 		}
 	}
 

@@ -80,9 +80,9 @@ public class squadPlayerLoader : MonoBehaviour {
 	/// </summary>
 	public void setPlayer(string playerId)
 	{
-		string tempCode1 = playerId.Substring (0, 1);
-		string tempCode2 = playerId.Substring (1,2);
-		string tempCode3 = playerId.Substring (3,playerId.Length-3);
+		string cardType = playerId.Substring (0, 1);
+		string playerRate = playerId.Substring (1,2);
+		string playerNameSql = playerId.Substring (3,playerId.Length-3);
 			
 		// Child 0 must hold the card parts in this fixed order: image, nation, club, name, rating,
 		// position, then the six stats at indexes 6 to 11.
@@ -101,17 +101,17 @@ public class squadPlayerLoader : MonoBehaviour {
 		playerPhysicalObject = transform.GetChild (0).GetChild (11).gameObject;
 
 		if (!GetComponent<playerController>()) gameObject.AddComponent<playerController>();
-		gameObject.GetComponent<playerController>().setCard(tempCode1,gameObject);
+		gameObject.GetComponent<playerController>().setCard(cardType,gameObject);
 
 		// The class code decides which table is queried.
-		list = GetComponent<playerController>().getClassList (tempCode1);
+		list = GetComponent<playerController>().getClassList (cardType);
 			
 		// Select Player info from DataBase
 		dbAccess db = GetComponent<dbAccess>();
 		db.OpenDB("players18.db");
 		// The name is double-quoted with embedded quotes doubled. The rating is appended unquoted,
 		// so it must be numeric.
-		ArrayList results = db.SingleSelectWhere(list,"*","name","=","\""+tempCode3.Replace("\"", "\"\"")+"\" AND RATING="+tempCode2+"");
+		ArrayList results = db.SingleSelectWhere(list,"*","name","=","\""+playerNameSql.Replace("\"", "\"\"")+"\" AND RATING="+playerRate+"");
                     
 		if (results.Count > 0)
 		{
@@ -175,7 +175,7 @@ public class squadPlayerLoader : MonoBehaviour {
 		//End Player Image url
 
 		// Set Player Info
-		GetComponent<playerController>().colorSetter(tempCode1, false, playerNameObject, playerRatingObject, playerPositionObject,
+		GetComponent<playerController>().colorSetter(cardType, false, playerNameObject, playerRatingObject, playerPositionObject,
 			playerPaceObject, playerShootObject, playerPassingObject, playerDribblingObject, playerDefensiveObject,
 			playerPhysicalObject);
 		playerNameObject.GetComponent<Text>().text = playerName.ToUpper();
