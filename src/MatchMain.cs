@@ -389,70 +389,70 @@ public class MatchMain : MonoBehaviour {
 
 	private string matchHalftimeText(){
 
-		string matchOverText = "Halftime!";
+		string halftimeText = "Halftime!";
 		int t1S = int.Parse (this.t1Score.text);
 		int t2S = int.Parse (this.t2Score.text);
 
 		if (this.team1Overall > this.team2Overall && this.team1Overall - this.team2Overall > 2) {
 			if (t1S > t2S) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team1Name + "</color> doing as expected!";
+				halftimeText += "\n<color=#ffff00ff>" + this.team1Name + "</color> doing as expected!";
 			} else if (t2S > t1S) {
-				matchOverText += "\nWill <color=#ffff00ff>" + this.team1Name + "</color> be able to rebound?";
+				halftimeText += "\nWill <color=#ffff00ff>" + this.team1Name + "</color> be able to rebound?";
 			} else {
-				matchOverText += "\nAny outcome is still possible!";
+				halftimeText += "\nAny outcome is still possible!";
 			}
 		} else if (this.team2Overall > this.team1Overall && this.team2Overall - this.team1Overall > 2) {
 			if (t1S < t2S) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team2Name + "</color> doing as expected!";
+				halftimeText += "\n<color=#ffff00ff>" + this.team2Name + "</color> doing as expected!";
 			} else if (t2S < t1S) {
-				matchOverText += "\nWill <color=#ffff00ff>" + this.team2Name + "</color> be able to rebound?";
+				halftimeText += "\nWill <color=#ffff00ff>" + this.team2Name + "</color> be able to rebound?";
 			} else {
-				matchOverText += "\nAny outcome is still possible!";
+				halftimeText += "\nAny outcome is still possible!";
 			}
 		} else {
 			if (t1S > t2S) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team1Name + "</color> currently has the lead!";
+				halftimeText += "\n<color=#ffff00ff>" + this.team1Name + "</color> currently has the lead!";
 			} else if (t2S > t1S) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team2Name + "</color> currently has the lead!";
+				halftimeText += "\n<color=#ffff00ff>" + this.team2Name + "</color> currently has the lead!";
 			} else {
-				matchOverText += "\nAny outcome is still possible!";
+				halftimeText += "\nAny outcome is still possible!";
 			}
 		}
 
-		return matchOverText;
+		return halftimeText;
 
 	}
 
 	private string matchStartText(){
 
-		string matchOverText = "Welcome to todays match!";
+		string startText = "Welcome to todays match!";
 
 		if (this.team1Overall > this.team2Overall && this.team1Overall - this.team2Overall > 2) {
 			// A lead of 3..5 is a slight favorite and 6..16 is a clear one. A lead of 17 or more
 			// is called an easy win.
 			if (this.team1Overall - this.team2Overall < 6) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team1Name + "</color> is slight favorite, however anything is possible!";
+				startText += "\n<color=#ffff00ff>" + this.team1Name + "</color> is slight favorite, however anything is possible!";
 			} else if (this.team1Overall - this.team2Overall < 17) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team1Name + "</color> is definitely favorite, but <color=#ffff00ff>" + this.team2Name + "</color> could surprise us!";
+				startText += "\n<color=#ffff00ff>" + this.team1Name + "</color> is definitely favorite, but <color=#ffff00ff>" + this.team2Name + "</color> could surprise us!";
 			} else {
-				matchOverText += "\nThis should be easy win for <color=#ffff00ff>" + this.team1Name + "</color>!";
+				startText += "\nThis should be easy win for <color=#ffff00ff>" + this.team1Name + "</color>!";
 			}
 		} else if (this.team2Overall > this.team1Overall && this.team2Overall - this.team1Overall > 2) {
 			if (this.team2Overall - this.team1Overall < 6) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team2Name + "</color> is slight favorite, however anything is possible!";
+				startText += "\n<color=#ffff00ff>" + this.team2Name + "</color> is slight favorite, however anything is possible!";
 			} else if (this.team2Overall - this.team1Overall < 17) {
-				matchOverText += "\n<color=#ffff00ff>" + this.team2Name + "</color> is definitely favorite, but <color=#ffff00ff>" + this.team1Name + "</color> could surprise us!";
+				startText += "\n<color=#ffff00ff>" + this.team2Name + "</color> is definitely favorite, but <color=#ffff00ff>" + this.team1Name + "</color> could surprise us!";
 			} else {
-				matchOverText += "\nThis should be easy win for <color=#ffff00ff>" + this.team2Name + "</color>!";
+				startText += "\nThis should be easy win for <color=#ffff00ff>" + this.team2Name + "</color>!";
 			}
 		} else {
-			matchOverText += "\nBoth teams are evenly matched, there is no way predicting who'll win!";
+			startText += "\nBoth teams are evenly matched, there is no way predicting who'll win!";
 		}
 
 
 
 
-		return matchOverText;
+		return startText;
 
 	}
 
@@ -524,38 +524,38 @@ private List<string> dribbleAttack(bool willScore){
 
 	private List<string> longShot(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 		this.selectTeamPlayer ("wings");
 
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> has a lot of free space with the ball");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> has a lot of free space with the ball");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is all alone with the ball");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is all alone with the ball");
 		}
 
 
 		int decision1 = UnityEngine.Random.Range (1, 3);
 
 		if (decision1 == 1) {
-			dribbleTexts.Add ("It seems that <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is setting up for a shot!");
+			attackTexts.Add ("It seems that <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is setting up for a shot!");
 		} else {
-			dribbleTexts.Add ("Could <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> surprise goalkeeper with shot from this far away?");
+			attackTexts.Add ("Could <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> surprise goalkeeper with shot from this far away?");
 		}
 
 
-		dribbleTexts.Add ("And he shoots!");
+		attackTexts.Add ("And he shoots!");
 
 		if (!willScore) {
 			int decision2 = UnityEngine.Random.Range (1, 3);
 			if (decision2 == 1) {
-				dribbleTexts.Add ("But it's not anywhere near the goal, however it's a nice try!");
+				attackTexts.Add ("But it's not anywhere near the goal, however it's a nice try!");
 			} else {
 
 				this.selectTeamPlayer ("gk", this.opositeTeam ());
 
-				dribbleTexts.Add ("He's shot was an easy catch for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>./o/");
+				attackTexts.Add ("He's shot was an easy catch for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>./o/");
 			}
 		} else {
 
@@ -564,26 +564,26 @@ private List<string> dribbleAttack(bool willScore){
 			int decision3 = UnityEngine.Random.Range (1, 3);
 
 			if (decision3 == 1) {
-				dribbleTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> scores with shot " + meters + "m away from goal!");
+				attackTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> scores with shot " + meters + "m away from goal!");
 			} else {
-				dribbleTexts.Add ("GOAL!!! \nUnexpected shot from " + meters + "m by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> ended up inside a goal!");
+				attackTexts.Add ("GOAL!!! \nUnexpected shot from " + meters + "m by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> ended up inside a goal!");
 			}
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 	}
 
 private List<string> wingAttack(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 
 		this.selectTeamPlayer ("wings");
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("Long ball finds <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who is now sprinting along the wing!");
+			attackTexts.Add ("Long ball finds <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who is now sprinting along the wing!");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> after a nice dribble starts to run along the wing");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> after a nice dribble starts to run along the wing");
 		}
 
 
@@ -595,21 +595,21 @@ private List<string> wingAttack(bool willScore){
 
 			if (decision3 == 1) {
 				this.selectTeamPlayer ("def", this.opositeTeam ());
-				dribbleTexts.Add ("Seemed like a nice chance until <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> took the ball!/o/");
+				attackTexts.Add ("Seemed like a nice chance until <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> took the ball!/o/");
 			} else {
-				dribbleTexts.Add ("He tries a long shot!");
-				dribbleTexts.Add ("But shot is blocked, didn't even got near the goal.");
+				attackTexts.Add ("He tries a long shot!");
+				attackTexts.Add ("But shot is blocked, didn't even got near the goal.");
 			}
 
-			return dribbleTexts;
+			return attackTexts;
 		}
 
 		int decision4 = UnityEngine.Random.Range (1, 3);
 
 		if (decision4 == 1) {
-			dribbleTexts.Add ("He is in a position to cross!");
+			attackTexts.Add ("He is in a position to cross!");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is looking to cross the ball!");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is looking to cross the ball!");
 		}
 
 
@@ -619,10 +619,10 @@ private List<string> wingAttack(bool willScore){
 
 			if (decision5 == 1) {
 				this.selectTeamPlayer ("gk", this.opositeTeam ());
-				dribbleTexts.Add ("Poor cross, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> catches the ball!/o/");
+				attackTexts.Add ("Poor cross, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> catches the ball!/o/");
 			} else {
 				this.selectTeamPlayer ("def", this.opositeTeam ());
-				dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> heads it clear before anyone from <color=#ffff00ff>" + this.currentAttackTeam + "</color> could get to it!/o/");
+				attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> heads it clear before anyone from <color=#ffff00ff>" + this.currentAttackTeam + "</color> could get to it!/o/");
 			}
 
 		} else {
@@ -633,20 +633,20 @@ private List<string> wingAttack(bool willScore){
 			int decision6 = UnityEngine.Random.Range (1, 3);
 
 			if (decision6 == 1) {
-				dribbleTexts.Add ("GOAL!!!\nCross finds <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who scores with great header!");
+				attackTexts.Add ("GOAL!!!\nCross finds <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who scores with great header!");
 			} else {
-				dribbleTexts.Add ("GOAL!!!\nOverhead kick by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> puts ball inside a goal!");
+				attackTexts.Add ("GOAL!!!\nOverhead kick by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> puts ball inside a goal!");
 			}
 
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 
 	}
 
 private List<string> counterAttack(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 
 		// The line starts with the side that loses the ball, so its texts carry "/o/". The counter
 		// is then credited to currentAttackTeam.
@@ -655,9 +655,9 @@ private List<string> counterAttack(bool willScore){
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for players in the middle to make pass/o/");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for players in the middle to make pass/o/");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> setting up for a long pass/o/");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> setting up for a long pass/o/");
 		}
 
 		this.selectTeamPlayer ("mid");
@@ -665,11 +665,11 @@ private List<string> counterAttack(bool willScore){
 		int decision1 = UnityEngine.Random.Range (1, 3);
 
 		if (decision1 == 1) {
-			dribbleTexts.Add ("Amazing <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> intercepted the pass!");
-			dribbleTexts.Add ("Here comes counter-attack for <color=#ffff00ff>" + this.currentAttackTeam +"</color>.");
+			attackTexts.Add ("Amazing <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> intercepted the pass!");
+			attackTexts.Add ("Here comes counter-attack for <color=#ffff00ff>" + this.currentAttackTeam +"</color>.");
 		} else {
-			dribbleTexts.Add ("What an interception by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
-			dribbleTexts.Add ("Here comes counter-attack for <color=#ffff00ff>" + this.currentAttackTeam +"</color>.");
+			attackTexts.Add ("What an interception by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
+			attackTexts.Add ("Here comes counter-attack for <color=#ffff00ff>" + this.currentAttackTeam +"</color>.");
 		}
 
 
@@ -680,27 +680,27 @@ private List<string> counterAttack(bool willScore){
 			int decision3 = UnityEngine.Random.Range (1, 3);
 
 			if (decision3 == 1) {
-				dribbleTexts.Add ("He dribbles one player!");
-				dribbleTexts.Add ("But unfortunately loses a control of a ball...");
-				dribbleTexts.Add ("What a shame, ball for <color=#ffff00ff>" + this.opositeTeam() + "</color>.");
+				attackTexts.Add ("He dribbles one player!");
+				attackTexts.Add ("But unfortunately loses a control of a ball...");
+				attackTexts.Add ("What a shame, ball for <color=#ffff00ff>" + this.opositeTeam() + "</color>.");
 			} else {
-				dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his pace to get closer to opponents goal!");
-				dribbleTexts.Add ("But in the moment of confusion he gave ball back to <color=#ffff00ff>" + this.opositeTeam() + "</color>'s defense!");
+				attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his pace to get closer to opponents goal!");
+				attackTexts.Add ("But in the moment of confusion he gave ball back to <color=#ffff00ff>" + this.opositeTeam() + "</color>'s defense!");
 			}
 
-			return dribbleTexts;
+			return attackTexts;
 		}
 
 		int decision4 = UnityEngine.Random.Range (1, 3);
 
 		if (decision4 == 1) {
-			dribbleTexts.Add ("He dribbles one player");
-			dribbleTexts.Add ("And than another one");
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is alone with the keeper");
+			attackTexts.Add ("He dribbles one player");
+			attackTexts.Add ("And than another one");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> is alone with the keeper");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his pace to get closer to opponents goal!");
-			dribbleTexts.Add ("And he made it!");
-			dribbleTexts.Add ("Just a keeper to beat, will he do it?!");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his pace to get closer to opponents goal!");
+			attackTexts.Add ("And he made it!");
+			attackTexts.Add ("Just a keeper to beat, will he do it?!");
 		}
 
 
@@ -710,14 +710,14 @@ private List<string> counterAttack(bool willScore){
 			int decision5 = UnityEngine.Random.Range (1, 4);
 
 			if (decision5 == 1) {
-				dribbleTexts.Add ("Nice shot, but ball went past right post!");
-				dribbleTexts.Add ("How did <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> managed to miss this?");
+				attackTexts.Add ("Nice shot, but ball went past right post!");
+				attackTexts.Add ("How did <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> managed to miss this?");
 			} else if (decision5 == 2) {
-				dribbleTexts.Add ("Nice shot, but ball went past left post!");
-				dribbleTexts.Add ("How did <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> managed to miss this?");
+				attackTexts.Add ("Nice shot, but ball went past left post!");
+				attackTexts.Add ("How did <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> managed to miss this?");
 			} else {
 				this.selectTeamPlayer ("gk", this.opositeTeam ());
-				dribbleTexts.Add ("But before he could shoot, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> took the ball right in front of him!/o/");
+				attackTexts.Add ("But before he could shoot, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> took the ball right in front of him!/o/");
 			}
 
 		} else {
@@ -726,39 +726,39 @@ private List<string> counterAttack(bool willScore){
 			int decision6 = UnityEngine.Random.Range (1, 3);
 
 			if (decision6 == 1) {
-				dribbleTexts.Add ("GOAL!!! \nThis was too easy for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
+				attackTexts.Add ("GOAL!!! \nThis was too easy for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
 			} else {
-				dribbleTexts.Add ("GOAL!!! \nWhat a professional finish by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
+				attackTexts.Add ("GOAL!!! \nWhat a professional finish by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>!");
 			}
 
 
 
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 	}
 
 private List<string> notCounterAttack(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 
 		this.selectTeamPlayer ("def");
 
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for players in the middle to make pass");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for players in the middle to make pass");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> setting up for a long pass");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> setting up for a long pass");
 		}
 
 		this.selectTeamPlayer ("att");
 		int decision5 = UnityEngine.Random.Range (1, 3);
 
 		if (decision5 == 1) {
-			dribbleTexts.Add ("He actually did it, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> got the ball!");
+			attackTexts.Add ("He actually did it, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> got the ball!");
 		} else {
-			dribbleTexts.Add ("It's a successful pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> with the ball!");
+			attackTexts.Add ("It's a successful pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> with the ball!");
 		}
 
 
@@ -768,28 +768,28 @@ private List<string> notCounterAttack(bool willScore){
 			int decision2 = UnityEngine.Random.Range (1, 3);
 			this.selectTeamPlayer ("def", this.opositeTeam ());
 			if (decision2 == 1) {
-				dribbleTexts.Add ("But there is no way in getting past <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> today!/o/");
+				attackTexts.Add ("But there is no way in getting past <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> today!/o/");
 			} else {
-				dribbleTexts.Add ("Good reaction by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> saves <color=#ffff00ff>" + this.opositeTeam () + "</color> from this attack!/o/");
+				attackTexts.Add ("Good reaction by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> saves <color=#ffff00ff>" + this.opositeTeam () + "</color> from this attack!/o/");
 			}
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his amazing skill to lose opponent defense!");
-			dribbleTexts.Add ("Can he put this one inside a goal?");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> uses his amazing skill to lose opponent defense!");
+			attackTexts.Add ("Can he put this one inside a goal?");
 			int decision6 = UnityEngine.Random.Range (1, 3);
 
 			if (decision6 == 1) {
-				dribbleTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> shows his class with great shot!");
+				attackTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> shows his class with great shot!");
 			} else {
-				dribbleTexts.Add ("GOAL!!! \nThis seemed even a bit to easy for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
+				attackTexts.Add ("GOAL!!! \nThis seemed even a bit to easy for <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
 			}
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 	}
 
 	private List<string> oneTwoAttack(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 
 		// Two midfielders are drawn. The retry in selectTeamPlayer makes the second differ from
 		// the first when the list allows.
@@ -802,18 +802,18 @@ private List<string> notCounterAttack(bool willScore){
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + currentPlayer + "</color> has a lot of free space with the ball");
+			attackTexts.Add ("<color=#ffff00ff>" + currentPlayer + "</color> has a lot of free space with the ball");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + currentPlayer + "</color> is all alone with the ball");
+			attackTexts.Add ("<color=#ffff00ff>" + currentPlayer + "</color> is all alone with the ball");
 		}
 
 
 		int decision1 = UnityEngine.Random.Range (1, 3);
 
 		if (decision1 == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> and <color=#ffff00ff>" + currentPlayer + "</color> with their amazing one-two passing!");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> and <color=#ffff00ff>" + currentPlayer + "</color> with their amazing one-two passing!");
 		} else {
-			dribbleTexts.Add ("What an incredible one-two passing from <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> and <color=#ffff00ff>" + currentPlayer + "</color>!");
+			attackTexts.Add ("What an incredible one-two passing from <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> and <color=#ffff00ff>" + currentPlayer + "</color>!");
 		}
 
 
@@ -825,13 +825,13 @@ private List<string> notCounterAttack(bool willScore){
 
 			if (decision3 == 1) {
 				this.selectTeamPlayer ("def", this.opositeTeam ());
-				dribbleTexts.Add ("However, that cheap tricks can't fool <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who takes the ball and stops their attack!/o/");
+				attackTexts.Add ("However, that cheap tricks can't fool <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> who takes the ball and stops their attack!/o/");
 
 			} else {
-				dribbleTexts.Add ("They tried it again, but <color=#ffff00ff>" + this.opositeTeam() + "</color> defense was ready for it!");
+				attackTexts.Add ("They tried it again, but <color=#ffff00ff>" + this.opositeTeam() + "</color> defense was ready for it!");
 			}
 
-			return dribbleTexts;
+			return attackTexts;
 		}
 
 
@@ -843,14 +843,14 @@ private List<string> notCounterAttack(bool willScore){
 			currentPlayer = this.currentAttackPlayerName;
 			this.selectTeamPlayer ("att");
 
-			dribbleTexts.Add ("What an through ball by <color=#ffff00ff>" + currentPlayer + "</color>!");
-			dribbleTexts.Add ("It went over <color=#ffff00ff>" + this.opositeTeam() + "</color> defense and got to the <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>");
-			dribbleTexts.Add ("He shoots...");
+			attackTexts.Add ("What an through ball by <color=#ffff00ff>" + currentPlayer + "</color>!");
+			attackTexts.Add ("It went over <color=#ffff00ff>" + this.opositeTeam() + "</color> defense and got to the <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>");
+			attackTexts.Add ("He shoots...");
 
 		} else {
 
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> noticed space between <color=#ffff00ff>" + this.opositeTeam() + "</color> defenders!");
-			dribbleTexts.Add ("He shoots...");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> noticed space between <color=#ffff00ff>" + this.opositeTeam() + "</color> defenders!");
+			attackTexts.Add ("He shoots...");
 
 		}
 
@@ -860,39 +860,39 @@ private List<string> notCounterAttack(bool willScore){
 			int decision5 = UnityEngine.Random.Range (1, 3);
 
 			if (decision5 == 1) {
-				dribbleTexts.Add ("Poor shoot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, it goes way over the bar!");
+				attackTexts.Add ("Poor shoot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, it goes way over the bar!");
 			} else {
 				this.selectTeamPlayer ("gk", this.opositeTeam ());
-				dribbleTexts.Add ("Last second save by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> even when everyone saw it inside a goal!/o/");
+				attackTexts.Add ("Last second save by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> even when everyone saw it inside a goal!/o/");
 			}
 		} else {
 
 			int decision6 = UnityEngine.Random.Range (1, 3);
 
 			if (decision6 == 1) {
-				dribbleTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> finds the net!");
+				attackTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> finds the net!");
 			} else {
-				dribbleTexts.Add ("GOAL!!! \nAmazing shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
+				attackTexts.Add ("GOAL!!! \nAmazing shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
 			}
 
 
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 	}
 
 	private List<string> regularAttack(bool willScore){
 
-		List<string> dribbleTexts = new List<string> ();
+		List<string> attackTexts = new List<string> ();
 
 		this.selectTeamPlayer ("mid");
 
 		int decision = UnityEngine.Random.Range (1, 3);
 
 		if (decision == 1) {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> passing the ball");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> passing the ball");
 		} else {
-			dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for a pass");
+			attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> looking for a pass");
 		}
 
 
@@ -903,12 +903,12 @@ private List<string> notCounterAttack(bool willScore){
 			int decision2 = UnityEngine.Random.Range (1, 3);
 			if (decision2 == 1) {
 				this.selectTeamPlayer ("def", this.opositeTeam ());
-				dribbleTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> takes the ball with amazing sliding tackle!/o/");
+				attackTexts.Add ("<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> takes the ball with amazing sliding tackle!/o/");
 			} else {
-				dribbleTexts.Add ("Bad pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> gave the ball straight to oposition");
+				attackTexts.Add ("Bad pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> gave the ball straight to oposition");
 			}
 
-			return dribbleTexts;
+			return attackTexts;
 		}
 
 		int decision4 = UnityEngine.Random.Range (1, 3);
@@ -916,36 +916,36 @@ private List<string> notCounterAttack(bool willScore){
 		// not the odds.
 		this.selectTeamPlayer ("att");
 		if (decision4 == 1) {
-			dribbleTexts.Add ("Amazing pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> got the ball!");
+			attackTexts.Add ("Amazing pass, <color=#ffff00ff>" + this.currentAttackPlayerName + "</color> got the ball!");
 		} else {
-			dribbleTexts.Add ("Ball made it to the <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, what will he do with it?");
+			attackTexts.Add ("Ball made it to the <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, what will he do with it?");
 		}
 
-		dribbleTexts.Add ("He shoots...");
+		attackTexts.Add ("He shoots...");
 
 		if (!willScore) {
 
 			int decision5 = UnityEngine.Random.Range (1, 3);
 
 			if (decision5 == 1) {
-				dribbleTexts.Add ("Poor shoot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, it goes way over the bar!");
+				attackTexts.Add ("Poor shoot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, it goes way over the bar!");
 			} else {
-				dribbleTexts.Add ("Unlucky, great shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, but opponent goalkeeper saved it");
+				attackTexts.Add ("Unlucky, great shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, but opponent goalkeeper saved it");
 			}
 		} else {
 
 			int decision6 = UnityEngine.Random.Range (1, 3);
 
 			if (decision6 == 1) {
-				dribbleTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> finds the net!");
+				attackTexts.Add ("GOAL!!! \n<color=#ffff00ff>" + this.currentAttackPlayerName + "</color> finds the net!");
 			} else {
-				dribbleTexts.Add ("GOAL!!! \nAmazing shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
+				attackTexts.Add ("GOAL!!! \nAmazing shot by <color=#ffff00ff>" + this.currentAttackPlayerName + "</color>, goalkeeper didn't stood a chance!");
 			}
 
 
 		}
 
-		return dribbleTexts;
+		return attackTexts;
 	}
 
 	/// <summary>

@@ -734,7 +734,7 @@ public class loadPlayerImage : MonoBehaviour
                 
                 // The stored value is twice the running total. Only indices 0..5 of the eight
                 // slots are ever written.
-                cardScoreArray[i] = (cardScoreCurrent*2);
+                cardScoreArray[i] = cardScoreCurrent*2;
                 
                 // Row layout used by other methods: columns 0..8 are name, rating, position and
                 // the six stats. Columns 9..11 are flag, club and face image addresses. Column 12
@@ -784,7 +784,7 @@ public class loadPlayerImage : MonoBehaviour
 		// The selectedPlayer field, last used as a database id, is reused here as the row index of
 		// the best card.
 		selectedPlayer = bestPlayer();
-        playerName = (selectedPlayers[selectedPlayer, 0]).ToUpper();
+        playerName = selectedPlayers[selectedPlayer, 0].ToUpper();
         playerRating = selectedPlayers[selectedPlayer, 1];
         // The best card's rating and class are saved for later scenes to read.
         PlayerPrefs.SetInt("bestPlayerRating", int.Parse(playerRating));

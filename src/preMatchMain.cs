@@ -102,7 +102,7 @@ public class preMatchMain : MonoBehaviour
             {
                 // Each position's second child label shows the part of the object name before the
                 // first '-'. For example, "CB-2" is shown as "CB".
-                child.transform.GetChild(1).GetComponent<Text>().text = (child.gameObject.name.Split("-"[0])[0]);
+                child.transform.GetChild(1).GetComponent<Text>().text = child.gameObject.name.Split('-')[0];
             }
         }
     }
